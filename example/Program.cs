@@ -54,7 +54,7 @@ void Show(View view)
 			Use(toggle.IsToggled ? "(on)" : "(off)", _ => toggle.IsToggled = !toggle.IsToggled);
 			break;
 		case DatePicker picker:
-			Use($"[{picker.Date:yyyy-MM-dd}]", text => picker.Date = DateTime.Parse(text));
+			Use($"[{picker.Date:yyyy-MM-dd}]", text => picker.Date = DateTime.TryParse(text, out var date) ? date : picker.Date);
 			break;
 		case Button button:
 			Use($"<{button.Text}>", _ => button.SendClicked());

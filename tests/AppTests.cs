@@ -11,10 +11,8 @@ namespace WelreRia.Tests
 		{
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.GetTempPath() + Guid.NewGuid());
 			Task.Run(() => Assembly.Load("MisServer").EntryPoint.Invoke(null, new[] { new string[0] }));
-			Until(() => new HttpClient().GetAsync("http://localhost:5000").ContinueWith(task => task.IsCompletedSuccessfully).Result);
+			Assert.True(SpinWait.SpinUntil(() => new HttpClient().GetAsync("http://localhost:5000").ContinueWith(task => task.IsCompletedSuccessfully).Result, 20000));
 		}
-
-		static void Until(Func<bool> condition) => Assert.True(SpinWait.SpinUntil(condition, 20000));
 
 		static IEnumerable<T> Find<T>(object view) => view is T found ? new[] { found }
 			: view is ContentPage or ContentView ? Find<T>(((dynamic)view).Content)
@@ -29,7 +27,7 @@ namespace WelreRia.Tests
 			Find<Entry>(page).First().Text = username;
 			Find<Entry>(page).Last().Text = password;
 			Find<Button>(page).Single().SendClicked();
-			Until(() => !Find<ActivityIndicator>(page).Single().IsVisible);
+			Assert.True(SpinWait.SpinUntil(() => !Find<ActivityIndicator>(page).Single().IsVisible, 20000));
 			return navigation;
 		}
 
