@@ -62,7 +62,7 @@ void Show(View view)
 		case ActivityIndicator spinner when spinner.IsVisible:
 			Console.WriteLine("...");
 			break;
-		case Image image when File.Exists(AppContext.BaseDirectory + image.Source):
+		case Image image:
 			Console.WriteLine($"[{image.Source}]");
 			break;
 		case ListView list:
