@@ -49,6 +49,7 @@ namespace WelreRia.Tests
 				var entries = Find<Entry>(((NavigationPage)new App().MainPage).CurrentPage).Select(entry => entry.Text);
 				Assert.Equal(rememberMe ? new[] { "bernd", "mis-bernd" } : new string[2], entries);
 			}
+			Assert.Empty(Helpers.Settings.Password);
 		}
 
 		[Fact]

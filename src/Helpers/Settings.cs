@@ -40,6 +40,7 @@ namespace WelreRia.Helpers
             set
             {
                 AppSettings.AddOrUpdateValue(nameof(RememberMe), value);
+                Password = value ? Password : string.Empty;
             }
         }
     }
