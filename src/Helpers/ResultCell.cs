@@ -22,7 +22,7 @@ namespace WelreRia.Helpers
         {
             base.OnBindingContextChanged();
 
-            if (BindingContext != null && BindingContext is object[])
+            if (BindingContext is object[])
             {
                 var values = BindingContext as object[];
                 var grid = View as Grid; // Grid is the VisualElement of the Cell
@@ -48,9 +48,8 @@ namespace WelreRia.Helpers
                     }
                     else if (value is DateTime)
                     {
-                        var dateValue = (DateTime)value;
                         label.HorizontalTextAlignment = TextAlignment.Center;
-                        text = string.Format("{0:dd.MM.yyyy}", dateValue);
+                        text = string.Format("{0:dd.MM.yyyy}", value);
                     }
                     else
                     {
