@@ -40,7 +40,10 @@ namespace WelreRia.Helpers
             set
             {
                 AppSettings.AddOrUpdateValue(nameof(RememberMe), value);
-                Password = value ? Password : string.Empty;
+                if (!value)
+                {
+                    Password = string.Empty;
+                }
             }
         }
     }
